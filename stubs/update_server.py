@@ -4,9 +4,9 @@
     python3 stubs/update_server.py FOLDER PORT
 
 Serves FOLDER's files over HTTP on 127.0.0.1:PORT and answers a GET of the list file
-(fileList.xml) with a list made at that moment from FOLDER's files, in the format that
-AutoUpdater reads: Name ('/'-separated, relative to FOLDER), Length, LastWriteTime and the
-MD5 Hash in hex.
+(fileList.xml), at the top or in a subfolder, with a list made at that moment from the files
+under that folder, in the format that AutoUpdater reads: Name ('/'-separated, relative to
+that folder), Length, LastWriteTime and the MD5 Hash in hex.
 """
 import datetime
 import functools
@@ -37,9 +37,10 @@ def file_list(folder):
 
 class Handler(http.server.SimpleHTTPRequestHandler):
     def do_GET(self):
-        if self.path.split("?")[0].lstrip("/") != LIST_FILE:
+        folder, name = os.path.split(self.path.split("?")[0].lstrip("/"))
+        if name != LIST_FILE:
             return super().do_GET()
-        body = file_list(self.directory)
+        body = file_list(os.path.join(self.directory, folder))
         self.send_response(200)
         self.send_header("Content-Type", "text/xml; charset=utf-8")
         self.send_header("Content-Length", str(len(body)))

@@ -35,8 +35,7 @@ namespace ValnoTro.Tests
 
         void Serve(string name, string text)
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(_served, name)));
-            File.WriteAllText(Path.Combine(_served, name), text);
+            StubUpdateServer.Serve(_served, name, text);
         }
 
         [Fact]

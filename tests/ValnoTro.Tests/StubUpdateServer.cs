@@ -16,9 +16,12 @@ namespace ValnoTro.Tests
 
         readonly Process _process;
 
-        public StubUpdateServer(string folder)
+        public StubUpdateServer(string folder) : this(folder, FreePort())
         {
-            int port = FreePort();
+        }
+
+        public StubUpdateServer(string folder, int port)
+        {
             RootUri = string.Format("http://127.0.0.1:{0}/", port);
             _process = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}\" \"{1}\" {2}", Path.Combine(RepoRoot, "stubs", "update_server.py"), folder, port)) { UseShellExecute = false });
             for (int i = 0; i < 100 && IsListening(port) == false; i++)
@@ -40,6 +43,15 @@ namespace ValnoTro.Tests
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             return port;
+        }
+
+        /// <summary>
+        /// Writes text to the file name ('/'-separated) under folder, making its folders.
+        /// </summary>
+        public static void Serve(string folder, string name, string text)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, name)));
+            File.WriteAllText(Path.Combine(folder, name), text);
         }
 
         public static string NewFolder()

@@ -34,7 +34,10 @@ namespace InsideBankC.App.Updater
             _CurrentDirectory = Path.GetDirectoryName(Uri.UnescapeDataString(uri.Path));
             _ConfigurationPath = Path.GetFullPath(Path.Combine(_CurrentDirectory, @"..\conf\"));
 
-            Initialize();
+            // A failure that leaves the profiles unset is raised here, rather than as a
+            // NullReferenceException at the first setting read.
+            if (Initialize() != 0 && _XmlConfig == null)
+                throw new IOException("Settings " + _ConfigurationPath + ".xml could not be opened");
         }
 
         /// <summary>
@@ -204,7 +207,7 @@ namespace InsideBankC.App.Updater
             get
             {
                 if(SignalServerSSLUse == false)
-                    return _XmlList.GetValue(_UpdateConfigSection, "InternalUri", @"https://" + NetDivisionIP + @"/inetplusAdmin/server/web/");
+                    return _XmlList.GetValue(_UpdateConfigSection, "InternalUri", @"http://" + NetDivisionIP + @"/inetplusAdmin/server/web/");
                 else
                     return _XmlList.GetValue(_UpdateConfigSection, "InternalUri", @"https://webserver-sms-inside.caltevel.com/inetplusAdmin/server/web/");
             }

@@ -122,8 +122,8 @@ namespace InsideBankC.App.Updater
         }
 
         /// <summary>
-        /// Success, or Yes to the retry question, takes the path that starts the main program.
-        /// Cancel shows a notice and closes. No on the retry question also closes.
+        /// Success takes the path that starts the main program. Yes to the retry question runs the
+        /// update again. Cancel shows a notice and closes. No on the retry question also closes.
         /// </summary>
         private void m_backgroundWorker1_RunWorkerCompleted(object sender, AutoUpdater.UpdateCompletedEventArgs e)
         {
@@ -153,12 +153,13 @@ namespace InsideBankC.App.Updater
                     // starting the program.
                     if (MessageBox.Show(e.Message + " Occured." + "\n" + RetryText, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                     {
-                        updateReady = true;
+                        UpdaterThread.Run();
+                        return;
                     }
                 }
             }
 
-            // 업데이트가 정상 완료 또는 치명적이지 않은 오류가 발생하여 재처리 버튼이 눌려진 경우
+            // 업데이트가 정상 완료된 경우
             if (updateReady)
             {
                 // BeginInvoke queues the close onto the UI thread without making the updater's

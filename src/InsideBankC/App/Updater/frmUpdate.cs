@@ -64,7 +64,7 @@ namespace InsideBankC.App.Updater
             // The worker's own completion and progress handlers are empty. The real completion
             // signal is AutoUpdater.UpdateCompleted, wired in m_SetUpdate.
             UpdaterMonitoringThread.RunWorkerCompleted += new RunWorkerCompletedEventHandler(UpdaterMonitoringThread_RunWorkerCompleted);
-            UpdaterMonitoringThread.DoWork += new DoWorkEventHandler(m_backgroundWorker1_DoWork);
+            UpdaterMonitoringThread.DoWork += new DoWorkEventHandler(UpdaterMonitoringThread_DoWork);
 
             // Cancel support
             UpdaterMonitoringThread.WorkerReportsProgress = true;
@@ -90,7 +90,7 @@ namespace InsideBankC.App.Updater
         /// Each control is updated through Invoke, which blocks the calling thread until the UI
         /// thread has applied the change.
         /// </summary>
-        private void m_backgroundWorker1_ProgressChanged(object sender, AutoUpdater.UpdateProgressChangedEventArgs e)
+        private void UpdaterThread_UpdateProgressChanged(object sender, AutoUpdater.UpdateProgressChangedEventArgs e)
         {
             lblMessage.Invoke(new Action(() =>
             {
@@ -125,7 +125,7 @@ namespace InsideBankC.App.Updater
         /// Success takes the path that starts the main program. Yes to the retry question runs the
         /// update again. Cancel shows a notice and closes. No on the retry question also closes.
         /// </summary>
-        private void m_backgroundWorker1_RunWorkerCompleted(object sender, AutoUpdater.UpdateCompletedEventArgs e)
+        private void UpdaterThread_UpdateCompleted(object sender, AutoUpdater.UpdateCompletedEventArgs e)
         {
             bool updateReady = !e.IsError;
 
@@ -177,7 +177,7 @@ namespace InsideBankC.App.Updater
         /// Appends each finished file. Selecting the last index scrolls the list to the newest
         /// entry.
         /// </summary>
-        private void m_backgroundWorker1_FileTransfered(object sender, AutoUpdater.FileTransferedEventArgs e)
+        private void UpdaterThread_FileTransfered(object sender, AutoUpdater.FileTransferedEventArgs e)
         {
             lstFiles.Invoke(new Action(() =>
             {
@@ -187,7 +187,7 @@ namespace InsideBankC.App.Updater
             }));
         }
 
-        private void m_backgroundWorker1_FileTransfering(object sender, AutoUpdater.FileTransferingEventArgs e)
+        private void UpdaterThread_FileTransfering(object sender, AutoUpdater.FileTransferingEventArgs e)
         {
             // Shows the full local path. BeginInvoke lets the transfer continue without waiting
             // for the repaint.
@@ -212,7 +212,7 @@ namespace InsideBankC.App.Updater
         /// Starts the program next to the updater with the saved argument, only if that file
         /// exists. The form closes either way.
         /// </summary>
-        void UpdatePresent()
+        void StartMainProgram()
         {
             string mMailFile = string.Format(@"{0}\{1}", System.Windows.Forms.Application.StartupPath, "DormeriaMAILClear.exe");
             if(File.Exists(mMailFile))
@@ -255,10 +255,10 @@ namespace InsideBankC.App.Updater
             UpdaterThread = new AutoUpdater() { RootUri = updateUri, UpdateListFileName = Configuration.UpdateListFileName, LocalRoot = Configuration.AppDirectory, LocalDownloadRoot = Configuration.AppDirectory + @"\download" };
             UpdaterThread.UpdateIgnoreFiles = Configuration.UpdateIgnoreFiles;
             // Handlers are attached before Run is called, so the first events are not missed.
-            UpdaterThread.FileTransfered += new EventHandler<AutoUpdater.FileTransferedEventArgs>(m_backgroundWorker1_FileTransfered);
-            UpdaterThread.UpdateCompleted += new EventHandler<AutoUpdater.UpdateCompletedEventArgs>(m_backgroundWorker1_RunWorkerCompleted);
-            UpdaterThread.UpdateProgressChanged += new EventHandler<AutoUpdater.UpdateProgressChangedEventArgs>(m_backgroundWorker1_ProgressChanged);
-            UpdaterThread.FileTransfering += new EventHandler<AutoUpdater.FileTransferingEventArgs>(m_backgroundWorker1_FileTransfering);
+            UpdaterThread.FileTransfered += new EventHandler<AutoUpdater.FileTransferedEventArgs>(UpdaterThread_FileTransfered);
+            UpdaterThread.UpdateCompleted += new EventHandler<AutoUpdater.UpdateCompletedEventArgs>(UpdaterThread_UpdateCompleted);
+            UpdaterThread.UpdateProgressChanged += new EventHandler<AutoUpdater.UpdateProgressChangedEventArgs>(UpdaterThread_UpdateProgressChanged);
+            UpdaterThread.FileTransfering += new EventHandler<AutoUpdater.FileTransferingEventArgs>(UpdaterThread_FileTransfering);
         }
         #endregion
 
@@ -266,18 +266,17 @@ namespace InsideBankC.App.Updater
         /// Runs on a worker thread. An exception escaping Run is caught by BackgroundWorker and
         /// passed to RunWorkerCompleted as e.Error.
         /// </summary>
-        private void m_backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
+        private void UpdaterMonitoringThread_DoWork(object sender, DoWorkEventArgs e)
         {
             UpdaterThread.Run();
         }
 
         /// <summary>
-        /// Click handler of the Exit button. Despite its name, it starts cancellation on the UI
-        /// thread.
+        /// Click handler of the Exit button. It starts cancellation on the UI thread.
         /// </summary>
-        private void m_backgroundWorker1_UpdateProgress(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
-            this.BeginInvoke(new Action(() => lstFiles_UpdateProgress()));
+            this.BeginInvoke(new Action(() => RequestCancel()));
         }
 
         #region File List Event Handling
@@ -288,7 +287,7 @@ namespace InsideBankC.App.Updater
             // executing.
             UpdaterMonitoringThread.CancelAsync();
 
-            UpdatePresent();
+            StartMainProgram();
         }
 
         void OnFileTransfer_Complete_CancelUpdate()
@@ -303,7 +302,7 @@ namespace InsideBankC.App.Updater
         /// Asks the updater to stop but does not close the form. The form closes only through one
         /// of the two completion paths above.
         /// </summary>
-        void lstFiles_UpdateProgress()
+        void RequestCancel()
         {
             Canceled = true;
             UpdaterThread.Cancel();
@@ -425,7 +424,7 @@ namespace InsideBankC.App.Updater
             btnCancel.Text = "Exit";
             btnCancel.UseVisualStyleBackColor = true;
             // The Exit button cancels the running update rather than closing the window directly.
-            btnCancel.Click += new System.EventHandler(this.m_backgroundWorker1_UpdateProgress);
+            btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // autoUpdater1
             // 
@@ -547,7 +546,7 @@ namespace InsideBankC.App.Updater
             btnCancel.TabIndex = 11;
             btnCancel.Text = "終了";
             btnCancel.UseVisualStyleBackColor = true;
-            btnCancel.Click += new System.EventHandler(this.m_backgroundWorker1_UpdateProgress);
+            btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // autoUpdater1
             // 

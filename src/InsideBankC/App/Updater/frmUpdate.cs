@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
-using System.Security.Policy;
 using System.Windows.Forms;
-using static System.Windows.Forms.LinkLabel;
 
 namespace InsideBankC.App.Updater
 {
@@ -80,10 +78,7 @@ namespace InsideBankC.App.Updater
 
             // Only args[0] is kept. With no arguments the restart option stays an empty string.
             if (args.Length > 0)
-            {
-                string strCurrentCallOption = args[0];
-                strRestartOption = strCurrentCallOption;
-            }
+                strRestartOption = args[0];
         }
 
         /// <summary>
@@ -181,7 +176,7 @@ namespace InsideBankC.App.Updater
         {
             lstFiles.Invoke(new Action(() =>
             {
-                FileInfo newFile = new FileInfo((string)e.TransferingInfo.CurrentLocalPath);
+                FileInfo newFile = new FileInfo(e.TransferingInfo.CurrentLocalPath);
                 lstFiles.Items.Add(newFile.Name);
                 lstFiles.SelectedIndex = lstFiles.Items.Count - 1;
             }));
@@ -276,7 +271,7 @@ namespace InsideBankC.App.Updater
         /// </summary>
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            this.BeginInvoke(new Action(() => RequestCancel()));
+            this.BeginInvoke(new Action(RequestCancel));
         }
 
         #region File List Event Handling

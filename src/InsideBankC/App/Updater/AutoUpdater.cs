@@ -67,7 +67,7 @@ namespace InsideBankC.App.Updater
 
             public int FileCountPercent
             {
-                get { return TotalFileCount == 0 ? 100 : TransferedFileCount * 100 / TotalFileCount; }
+                get { return TransferedFileCount * 100 / TotalFileCount; }
             }
         }
 
